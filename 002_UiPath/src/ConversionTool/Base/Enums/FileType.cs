@@ -1,0 +1,9 @@
+namespace UiPath.ConversionTool.Base.Enums
+{
+    public enum FileType
+    {
+        Xaml,
+        ObjectRepositoryElement,
+        ObjectRepositoryScreen,
+    }
+}

@@ -10,7 +10,6 @@ using UiPath.ConversionTool.Enums;
 using UiPath.ConversionTool.Models;
 using UiPath.UIAutomationNext.Enums;
 using UiPath.UIAutomationNext.Extensions;
-using UiPath.UIAutomationNext.Helpers;
 using UiPath.UIAutomationNext.Models;
 using UiPath.UIAutomationNext.Services;
 
@@ -240,7 +239,7 @@ namespace UiPath.ConversionTool.Services
 
                 // Anchor selectors are nested two levels under the anchorable element. A failure
                 // while walking them is only traced, so the target's own selector edits are kept.
-                if (_settings.ReplaceWithVisibleInnerText && _settings.SourceBrowserType == NBrowserType.InternetExplorer)
+                if (_settings.ReplaceWithVisibleInnerText && _settings.SourceBrowserType == NBrowserType.IE)
                 {
                     try
                     {
@@ -555,7 +554,7 @@ namespace UiPath.ConversionTool.Services
                 shouldConvert = true;
             }
 
-            if (shouldConvert && _settings.ReplaceWithVisibleInnerText && _settings.SourceBrowserType == NBrowserType.InternetExplorer)
+            if (shouldConvert && _settings.ReplaceWithVisibleInnerText && _settings.SourceBrowserType == NBrowserType.IE)
             {
                 foreach (var webCtrlTag in model.Tags.Where(t => t.Tag == "webctrl"))
                 {
@@ -823,7 +822,7 @@ namespace UiPath.ConversionTool.Services
         /// </summary>
         private static bool IsTargetApplicationName(NBrowserType browserType, string app, bool allowEmptyApp = true)
         {
-            if (browserType == NBrowserType.InternetExplorer)
+            if (browserType == NBrowserType.IE)
             {
                 if (string.IsNullOrEmpty(app) && allowEmptyApp)
                 {
@@ -855,7 +854,7 @@ namespace UiPath.ConversionTool.Services
         {
             switch(browserType)
             {
-                case NBrowserType.InternetExplorer:
+                case NBrowserType.IE:
                     return "iexplore.exe";
                 case NBrowserType.Chrome:
                     return "chrome.exe";

@@ -176,7 +176,7 @@ namespace UiPath.ConversionTool
             {
                 // Opening the path directly uses the shell association for the log's file type; a
                 // Win32Exception here usually means no association, so Notepad is tried next.
-                Process.Start(converter.LogFilePath);
+                Process.Start(new ProcessStartInfo(converter.LogFilePath) { UseShellExecute = true });
             }
             catch (Win32Exception)
             {

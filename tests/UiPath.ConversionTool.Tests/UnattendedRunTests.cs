@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -17,8 +16,7 @@ namespace UiPath.ConversionTool.Tests
             using var project = new ProjectFolder();
             project.WriteIeProject();
             var originalWorkflow = project.Read("Main.xaml");
-            var settingsPath = Path.Combine(project.Root, "settings.json");
-            File.WriteAllText(settingsPath, JsonConvert.SerializeObject(new
+            var settingsPath = project.Write("settings.json", JsonConvert.SerializeObject(new
             {
                 Folder = project.Root,
                 SourceBrowser = "IE",

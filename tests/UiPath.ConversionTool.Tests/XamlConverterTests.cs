@@ -66,6 +66,17 @@ namespace UiPath.ConversionTool.Tests
             Assert.Equal("[String.Format(\"<html app='chrome.exe' title='{0}' />\", name)]", Attribute(saved, "ui:Target", "Selector"));
         }
 
+        [Fact]
+        public void StringViewSelectorOverAVariableBecomesAnExpression()
+        {
+            const string selector = "[<html app='iexplore.exe' title='{{name}}' />]";
+            const string variables = @"<Sequence.Variables><Variable x:TypeArguments=""x:String"" Name=""name"" Default=""Home"" /></Sequence.Variables>";
+
+            var (_, saved) = Convert(variables + $@"<ui:Target Selector=""{SecurityElement.Escape(selector)}"" />");
+
+            Assert.Equal("[String.Format(\"<html app='chrome.exe' title='{0}' />\", name)]", Attribute(saved, "ui:Target", "Selector"));
+        }
+
         [Theory]
         [InlineData("IE", true, "Chrome")]
         [InlineData("[BrowserType.IE]", true, "Chrome")]

@@ -123,10 +123,9 @@ namespace UiPath.ConversionTool.Services
             while (true)
             {
                 var numString = i > 0 ? $" ({i})" : string.Empty;
-                // The counter goes in front of the last five characters, which fits a ".xaml"
-                // extension. For "a/b.xaml" and i = 2 it gives "a/b (2).xaml". A name shorter than
-                // five characters would make Insert throw.
-                var xamlBackupPath = backupFilePath.Insert(backupFilePath.Length - 5, numString);
+                // The counter goes in front of the extension. For "a/b.xaml" and i = 2 it gives
+                // "a/b (2).xaml", and for "a/.content" it gives "a/ (2).content".
+                var xamlBackupPath = backupFilePath.Insert(backupFilePath.Length - Path.GetExtension(backupFilePath).Length, numString);
                 // With overwriting allowed, the unnumbered name is always used and an existing
                 // backup is replaced.
                 if (_settings.CanOverwriteBackupFiles)

@@ -679,7 +679,7 @@ namespace UiPath.ConversionTool.Services
 
             if (_selectorService.TryCreate(stringViewResolved, out var expanded) && IsUpdateRequired(expanded))
             {
-                resolved = detailed;
+                resolved = selector;
                 return true;
             }
 

@@ -111,9 +111,10 @@ namespace UiPath.ConversionTool.Services
 
         private static IEnumerable<Variable> GetArguments(XmlNode root)
         {
-            // Expects the first child of the root to be the activity element holding the Members
-            // block and the argument default attributes.
-            var activityNode = root.FirstChild;
+            // Expects the first element under the root to be the activity element holding the
+            // Members block and the argument default attributes; a declaration or comment before it
+            // is passed over.
+            var activityNode = root.OfType<XmlNode>().FirstOrDefault(n => n.NodeType == XmlNodeType.Element);
             var membersNode = activityNode.OfType<XmlNode>().FirstOrDefault(n => n.Name.EndsWith(":Members"));
 
             if (membersNode == null)

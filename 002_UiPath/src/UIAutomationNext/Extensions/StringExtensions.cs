@@ -32,11 +32,18 @@ namespace UiPath.UIAutomationNext.Extensions
                 var sb = new StringBuilder(result.Length);
                 var replaced = false;
 
-                foreach (var ch in result)
+                for (var i = 0; i < result.Length; i++)
                 {
+                    var ch = result[i];
                     if (XmlConvert.IsXmlChar(ch))
                     {
                         sb.Append(ch);
+                        replaced = false;
+                    }
+                    // A character outside the basic plane is a valid surrogate pair, kept whole.
+                    else if (i + 1 < result.Length && XmlConvert.IsXmlSurrogatePair(result[i + 1], ch))
+                    {
+                        sb.Append(ch).Append(result[++i]);
                         replaced = false;
                     }
                     else if (replaceWith != null && !replaced)

@@ -235,6 +235,15 @@ namespace UiPath.UIAutomationNext.Models
         }
 
         /// <summary>
+        /// Without this overload an attribute argument would convert to string and take the
+        /// case-insensitive overload above; it compares as Equals(object) does.
+        /// </summary>
+        public bool Equals(UiNodeAttribute attribute)
+        {
+            return Equals((object)attribute);
+        }
+
+        /// <summary>
         /// Uses the case-sensitive string hash, in line with Equals(object) but not with
         /// Equals(string); a null name hashes to 0.
         /// </summary>

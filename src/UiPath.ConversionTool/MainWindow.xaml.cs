@@ -45,7 +45,7 @@ namespace UiPath.ConversionTool
             using FolderBrowserDialog folderBrowserDialog = new()
             {
                 // Project folder
-                Description = UiPath.ConversionTool.Properties.UiPath_ConversionTool.SelectProjectFolderDescription,
+                Description = UiPath_ConversionTool.SelectProjectFolderDescription,
                 ShowNewFolderButton = false
             };
             // An empty or vanished folder falls back to the user's documents folder so the dialog
@@ -93,12 +93,12 @@ namespace UiPath.ConversionTool
                 // offered after a run that reports changes.
                 if (result)
                 {
-                    ShowInfo(UiPath.ConversionTool.Properties.UiPath_ConversionTool.ConversionResultSuccess);
+                    ShowInfo(UiPath_ConversionTool.ConversionResultSuccess);
                     this.ShowLogFile(converter);
                 }
                 else
                 {
-                    ShowInfo(UiPath.ConversionTool.Properties.UiPath_ConversionTool.ConversionResultSuccessNoChanges);
+                    ShowInfo(UiPath_ConversionTool.ConversionResultSuccessNoChanges);
                 }
             }
             catch (Exception exception)
@@ -123,7 +123,7 @@ namespace UiPath.ConversionTool
                 () =>
                 {
                     this.ProgressBarLabel.Content = string.Format(
-                        UiPath.ConversionTool.Properties.UiPath_ConversionTool.ConversionProgressInfo,
+                        UiPath_ConversionTool.ConversionProgressInfo,
                         info.FileIndex,
                         info.FileCount);
                     // Progress reports start at index zero, so the bar's range is set once from
@@ -186,12 +186,12 @@ namespace UiPath.ConversionTool
                 }
                 catch (Exception)
                 {
-                    ShowWarning(string.Format(UiPath.ConversionTool.Properties.UiPath_ConversionTool.ConversionOpenLogFileError, converter.LogFilePath));
+                    ShowWarning(string.Format(UiPath_ConversionTool.ConversionOpenLogFileError, converter.LogFilePath));
                 }
             }
             catch (Exception)
             {
-                ShowWarning(string.Format(UiPath.ConversionTool.Properties.UiPath_ConversionTool.ConversionOpenLogFileError, converter.LogFilePath));
+                ShowWarning(string.Format(UiPath_ConversionTool.ConversionOpenLogFileError, converter.LogFilePath));
             }
         }
 
@@ -203,19 +203,19 @@ namespace UiPath.ConversionTool
         {
             if (string.IsNullOrWhiteSpace(settings.Folder))
             {
-                ShowWarning(string.Format(UiPath.ConversionTool.Properties.UiPath_ConversionTool.SettingRequired, UiPath.ConversionTool.Properties.UiPath_ConversionTool.ProjectFolder));
+                ShowWarning(string.Format(UiPath_ConversionTool.SettingRequired, UiPath_ConversionTool.ProjectFolder));
                 return false;
             }
 
             if (!Directory.Exists(settings.Folder))
             {
-                ShowWarning(UiPath.ConversionTool.Properties.UiPath_ConversionTool.InvalidFolder);
+                ShowWarning(UiPath_ConversionTool.InvalidFolder);
                 return false;
             }
 
             if (string.IsNullOrWhiteSpace(settings.DestinationBrowser))
             {
-                ShowWarning(string.Format(UiPath.ConversionTool.Properties.UiPath_ConversionTool.SettingRequired, UiPath.ConversionTool.Properties.UiPath_ConversionTool.DestinationBrowser));
+                ShowWarning(string.Format(UiPath_ConversionTool.SettingRequired, UiPath_ConversionTool.DestinationBrowser));
                 return false;
             }
 
@@ -223,10 +223,10 @@ namespace UiPath.ConversionTool
         }
 
         private static void ShowWarning(string message, string title = null) =>
-            System.Windows.MessageBox.Show(message, title ?? UiPath.ConversionTool.Properties.UiPath_ConversionTool.Error, MessageBoxButton.OK, MessageBoxImage.Warning);
+            System.Windows.MessageBox.Show(message, title ?? UiPath_ConversionTool.Error, MessageBoxButton.OK, MessageBoxImage.Warning);
 
         private static void ShowInfo(string message, string title = null) =>
-            System.Windows.MessageBox.Show(message, title ?? UiPath.ConversionTool.Properties.UiPath_ConversionTool.Information, MessageBoxButton.OK, MessageBoxImage.Information);
+            System.Windows.MessageBox.Show(message, title ?? UiPath_ConversionTool.Information, MessageBoxButton.OK, MessageBoxImage.Information);
 
         /// <summary>
         /// The visible inner-text option is shown only for an IE source; Hidden rather than

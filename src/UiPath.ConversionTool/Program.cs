@@ -30,8 +30,8 @@ namespace UiPath.ConversionTool
             // default culture.
             new LanguageResolver().ApplyLanguage();
 
-            MainWindow windows = new();
-            windows.ShowDialog();
+            MainWindow window = new();
+            window.ShowDialog();
         }
 
         public static string? GetSettingsFilePath(string[] args) => args is null || (args.Length == 0) ? null : args[0];

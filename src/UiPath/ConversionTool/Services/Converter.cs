@@ -43,8 +43,7 @@ namespace UiPath.ConversionTool.Services
             progressReport?.Invoke(new ProgressInfo(0, files.Length));
             for (var i = 0; i < files.Length; i++)
             {
-                var file = files[i];
-                ProcessXamlFile(file);
+                ProcessXamlFile(files[i]);
                 progressReport?.Invoke(new ProgressInfo(i + 1, files.Length));
             }
 
@@ -60,8 +59,7 @@ namespace UiPath.ConversionTool.Services
         private void ProcessXamlFile(InputFile inputFile)
         {
             var xamlConverter = new XamlConverter(inputFile, _settings);
-            var converted = xamlConverter.Convert();
-            if (!converted)
+            if (!xamlConverter.Convert())
             {
                 return;
             }
@@ -74,7 +72,7 @@ namespace UiPath.ConversionTool.Services
                 {
                     CreateBackup(backup);
                 }
-            };
+            }
 
             var fileChanges = new FileChanges
             {
@@ -125,16 +123,16 @@ namespace UiPath.ConversionTool.Services
                 var numString = i > 0 ? $" ({i})" : string.Empty;
                 // The counter goes in front of the extension. For "a/b.xaml" and i = 2 it gives
                 // "a/b (2).xaml", and for "a/.content" it gives "a/ (2).content".
-                var xamlBackupPath = backupFilePath.Insert(backupFilePath.Length - Path.GetExtension(backupFilePath).Length, numString);
+                var numberedPath = backupFilePath.Insert(backupFilePath.Length - Path.GetExtension(backupFilePath).Length, numString);
                 // With overwriting allowed, the unnumbered name is always used and an existing
                 // backup is replaced.
                 if (_settings.CanOverwriteBackupFiles)
                 {
-                    return xamlBackupPath;
+                    return numberedPath;
                 }
-                if (!_settings.CanOverwriteBackupFiles && !File.Exists(xamlBackupPath))
+                if (!File.Exists(numberedPath))
                 {
-                    return xamlBackupPath;
+                    return numberedPath;
                 }
 
                 // Probes " (1)", " (2)", ... until a free name is found.
@@ -215,7 +213,7 @@ namespace UiPath.ConversionTool.Services
 
             // The pattern is the literal file name ".content", searched at any depth below the
             // chosen folder.
-            var files = Directory.GetFiles(objectRepositoryFolder, ".content", SearchOption.AllDirectories)
+            return Directory.GetFiles(objectRepositoryFolder, ".content", SearchOption.AllDirectories)
                 .Select(f =>
                 {
                     try
@@ -257,7 +255,6 @@ namespace UiPath.ConversionTool.Services
                 })
                 .Where(f => f != null)
                 .ToArray();
-            return files;
         }
     }
 }

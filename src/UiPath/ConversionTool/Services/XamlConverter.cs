@@ -520,9 +520,9 @@ namespace UiPath.ConversionTool.Services
             // through the variables provider and parsed again.
             if (!_selectorService.TryCreate(selector, out var model))
             {
-                if (TryExpandSelector(selector, variablesProvider, out var stringViewResolved))
+                if (TryExpandSelector(selector, variablesProvider, out var stringView))
                 {
-                    _selectorService.TryCreate(stringViewResolved, out model);
+                    _selectorService.TryCreate(stringView, out model);
                     wasExpanded = true;
                 }
             }
@@ -558,10 +558,10 @@ namespace UiPath.ConversionTool.Services
             {
                 foreach (var webCtrlTag in model.Tags.Where(t => t.Tag == "webctrl"))
                 {
-                    var anAttribute = webCtrlTag.Attributes
+                    var textAttributes = webCtrlTag.Attributes
                         .Where(a => a.Name.Equals(UiNodeAttribute.ActiveAccessibilityName, StringComparison.OrdinalIgnoreCase) || a.Name.Equals(UiNodeAttribute.InnerText, StringComparison.OrdinalIgnoreCase)).ToArray();
 
-                    foreach (var attribute in anAttribute)
+                    foreach (var attribute in textAttributes)
                     {
                         // A "check" prefixed innertext is kept as it is; every other aaname or
                         // innertext becomes a visible inner-text attribute, keeping its prefix, or
@@ -649,9 +649,9 @@ namespace UiPath.ConversionTool.Services
         /// a selector that needs updating. The unresolved string view is returned rather than the
         /// resolved text, so variable references stay in the rewritten selector.
         /// </summary>
-        private bool TryExpandSelector(string selector, IVariablesProvider variablesProvider, out string resolved)
+        private bool TryExpandSelector(string selector, IVariablesProvider variablesProvider, out string stringView)
         {
-            resolved = null;
+            stringView = null;
             
             if (string.IsNullOrWhiteSpace(selector))
             {
@@ -663,23 +663,23 @@ namespace UiPath.ConversionTool.Services
                 selector = selector.Substring(1, selector.Length - 2);
             }
 
-            if (ArgumentStringViewHelper.TryExpressionToStringView(selector, variablesProvider, out var detailed))
+            if (ArgumentStringViewHelper.TryExpressionToStringView(selector, variablesProvider, out var expressionView))
             {
                 // When the expression converts to a string view that does not parse or does not
                 // target the source browser, expansion stops there.
-                if (!_selectorService.TryCreate(detailed, out var withoutExpanding) || !IsUpdateRequired(withoutExpanding))
+                if (!_selectorService.TryCreate(expressionView, out var withoutExpanding) || !IsUpdateRequired(withoutExpanding))
                 {
                     return false;
                 }
 
-                selector = detailed;
+                selector = expressionView;
             }
 
             var stringViewResolved = ArgumentStringViewHelper.StringViewToStringViewResolved(selector, variablesProvider);
 
             if (_selectorService.TryCreate(stringViewResolved, out var expanded) && IsUpdateRequired(expanded))
             {
-                resolved = selector;
+                stringView = selector;
                 return true;
             }
 

@@ -8,14 +8,12 @@ using UiPath.UIAutomationNext.Extensions;
 
 namespace UiPath.ConversionTool.Services
 {
-    #region constants
     // The logic from here focuses on transforming argument expressions into a more simplified and humane one, the main focus is on the UI so that users
     // better understand what is being displayed in the UI. Unfortunately the logic is a bit inconsistent and the names
     // are sligthly different than those used in the backend activities and expressions. The following needs to be understood
     // in order to follow the logic: predefined variables, custom variables, foreach variable, folder path variable, file path, csv (or any delimited) file,
     // assets, the difference between "path", "current folder path", "sub folder path", the term "file name" refers to the name without extensions,
     // but sometimes is used for folders as well, longer name - name + extension (could also be folder name and extension).
-    #endregion
     internal static class ArgumentStringViewHelper
     {
         /// <summary>
@@ -38,8 +36,7 @@ namespace UiPath.ConversionTool.Services
             // cover expression transformation to Replace function
             if (!expression.StartsWith(TextExpressionStart) || !expression.EndsWith(TextExpressionEnd))
             {
-                string defaultValue = null;
-                if (provider != null && provider.TryGetDefaultValue(expression, out defaultValue))
+                if (provider != null && provider.TryGetDefaultValue(expression, out var defaultValue))
                 {
                     asView = defaultValue;
                     return true;
@@ -100,17 +97,16 @@ namespace UiPath.ConversionTool.Services
                 return true;
             }
 
-            var expText = view;
             // Only names the provider knows count as variables. Distinct gives each name one
             // index, so "{{a}} {{a}}" maps both to {0}.
-            var vars = ParseVariables(expText, provider).Distinct().ToArray();
+            var vars = ParseVariables(view, provider).Distinct().ToArray();
             if (vars.Length == 0)
             {
                 return true;
             }
 
             // Escape/Double non-delimiter { } characters
-            var textExp = new StringBuilder(expText);
+            var textExp = new StringBuilder(view);
             // Every brace is doubled, delimiters included, which turns "{{a}}" into "{{{{a}}}}".
             // The escaped form of each variable is then replaced by "{i}".
             StringFormatEscape(textExp);

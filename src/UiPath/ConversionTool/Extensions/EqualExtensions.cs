@@ -9,17 +9,17 @@ namespace UiPath.ConversionTool.Extensions
         /// Compares as sets. Each item needs some equal item in the other collection, so with
         /// duplicates [a,a,b] equals [a,b,b].
         /// </summary>
-        public static bool Equals<T>(this IReadOnlyCollection<T> files1, IReadOnlyCollection<T> files2)
+        public static bool Equals<T>(this IReadOnlyCollection<T> collection1, IReadOnlyCollection<T> collection2)
         {
-            if (ReferenceEquals(files1, files2))
+            if (ReferenceEquals(collection1, collection2))
                 return true;
-            if (files1 == null || files2 == null)
+            if (collection1 == null || collection2 == null)
                 return false;
-            if (files1.Count != files2.Count)
+            if (collection1.Count != collection2.Count)
                 return false;
-            foreach (var f1 in files1)
+            foreach (var item1 in collection1)
             {
-                if (!files2.Any(f2 => f1.Equals(f2)))
+                if (!collection2.Any(item2 => item1.Equals(item2)))
                     return false;
             }
             return true;

@@ -30,9 +30,6 @@ namespace UiPath.ConversionTool.Models
         public bool EnableLogging { get; set; }
         public bool PreviewChanges { get; set; }
 
-        public Settings()
-        {
-        }
         public string SourceBrowser
         {
             get

@@ -66,8 +66,8 @@ namespace UiPath.Shared.Globalization
                 Trace.TraceError(e.ToString());
             }
 
-            var uiAutomationAssembly = typeof(LanguageResolver).Assembly;
-            var preferred = Resolve(uiAutomationAssembly, lang);
+            var assembly = typeof(LanguageResolver).Assembly;
+            var preferred = Resolve(assembly, lang);
             if (preferred != null)
                 return preferred;
 
@@ -78,7 +78,7 @@ namespace UiPath.Shared.Globalization
             // English.
             lang = Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName;
 
-            var resolved = Resolve(uiAutomationAssembly, lang);
+            var resolved = Resolve(assembly, lang);
             return resolved ?? s_defaultLanguage;
         }
 

@@ -202,31 +202,31 @@ namespace UiPath.UIAutomationNext.Extensions
         }
 
         // Enable telemetry filtering
-        public static unsafe int GetNonRandomizedHashCode(this string s1)
+        public static unsafe int GetNonRandomizedHashCode(this string value)
         {
-            if (s1 == null)
+            if (value == null)
                 return 0;
 
-            fixed (char* src = s1)
+            fixed (char* src = value)
             {
-                var num = 5381;
-                var num2 = num;
+                var hash1 = 5381;
+                var hash2 = hash1;
                 var ptr = src;
 
-                int num3;
-                while ((num3 = *ptr) != 0)
+                int c;
+                while ((c = *ptr) != 0)
                 {
-                    num = (num << 5) + num ^ num3;
+                    hash1 = (hash1 << 5) + hash1 ^ c;
 
-                    num3 = ptr[1];
-                    if (num3 == 0)
+                    c = ptr[1];
+                    if (c == 0)
                         break;
 
-                    num2 = (num2 << 5) + num2 ^ num3;
+                    hash2 = (hash2 << 5) + hash2 ^ c;
                     ptr += 2;
                 }
 
-                return num + num2 * 1566083941;
+                return hash1 + hash2 * 1566083941;
             }
         }
 

@@ -28,7 +28,7 @@ namespace UiPath.UIAutomationNext.Models
         /// <summary>
         /// Indicates if selector has index
         /// </summary>
-        public bool HasIndex => Tags.Any(t => t.Contains((string)UiNodeAttribute.Index));
+        public bool HasIndex => Tags.Any(t => t.Contains(UiNodeAttribute.Index));
 
         public IReadOnlyList<SelectorTagModel> Tags => _tags;
         
@@ -58,7 +58,7 @@ namespace UiPath.UIAutomationNext.Models
         /// <returns></returns>
         public bool IsAttributeUsed(UiNodeAttribute attribute)
         {
-            return Tags.Any(t => t.Contains((string)attribute));
+            return Tags.Any(t => t.Contains(attribute));
         }
 
         public override string ToString()

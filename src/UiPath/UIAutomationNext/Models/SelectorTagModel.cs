@@ -94,7 +94,7 @@ namespace UiPath.UIAutomationNext.Models
         /// <returns></returns>
         public string? GetAttribute(string name)
         {
-            return GetAttribute(name, (string?) null);
+            return GetAttribute(name, null);
         }
 
         /// <summary>

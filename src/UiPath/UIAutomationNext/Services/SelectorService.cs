@@ -97,10 +97,9 @@ namespace UiPath.UIAutomationNext.Services
             return model!.AsText;
         }
 
-        public bool AttributeRequiresAnonymize(string? attribute)
+        public bool AttributeKeepsOriginalValue(string? attribute)
         {
-            // Despite its name, this returns true for attributes whose values are kept, compared
-            // after lower-casing.
+            // The name is compared after lower-casing.
             return s_attributesWithOriginalValue.Contains(attribute?.ToLowerInvariant());
         }
 
@@ -206,18 +205,18 @@ namespace UiPath.UIAutomationNext.Services
 
                 foreach (XmlAttribute xmlAtt in xmlTag.Attributes)
                 {
-                    var n = xmlAtt.Name;
-                    var p = string.Empty;
+                    var name = xmlAtt.Name;
+                    var prefix = string.Empty;
 
                     // Prefixed attributes are stored by local name plus prefix so omit:name and
                     // name stay distinct.
                     if (!string.IsNullOrEmpty(xmlAtt.Prefix))
                     {
-                        n = xmlAtt.LocalName;
-                        p = xmlAtt.Prefix;
+                        name = xmlAtt.LocalName;
+                        prefix = xmlAtt.Prefix;
                     }
 
-                    tagAttributes.AddAttribute(n, p, xmlAtt.Value);
+                    tagAttributes.AddAttribute(name, prefix, xmlAtt.Value);
                 }
 
                 yield return tagAttributes;

@@ -59,7 +59,7 @@ namespace UiPath.ConversionTool.Services
             // Plain XAML is loaded by path, while repository files are read through a UTF-8 stream
             // reader.
             var document = fileType == FileType.Xaml ? LoadDocument(filePath) : LoadDocumentFromObjectRepository(filePath);
-            Load(document.DocumentElement, action);
+            Visit(document.DocumentElement, action);
 
             return document;
         }
@@ -98,13 +98,13 @@ namespace UiPath.ConversionTool.Services
         /// the tree is being enumerated, so it should edit attributes only and not add or remove
         /// nodes.
         /// </summary>
-        private static void Load(XmlNode root, Action<XmlNode> action)
+        private static void Visit(XmlNode root, Action<XmlNode> action)
         {
             action(root);
 
             foreach (XmlNode node in root.ChildNodes)
             {
-                Load(node, action);
+                Visit(node, action);
             }
         }
     }

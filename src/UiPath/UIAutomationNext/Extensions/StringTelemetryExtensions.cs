@@ -1,8 +1,6 @@
 #region Usings
 using Newtonsoft.Json;
 using System.Diagnostics.CodeAnalysis;
-
-using UiPath.UIAutomationNext.Extensions;
 #endregion
 
 namespace UiPath.UIAutomationNext.Extensions
